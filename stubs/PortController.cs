@@ -45,7 +45,7 @@ namespace MELDARIA.SDS.PortController.SockPort
                 xClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
                 xClient.Client.Bind(new IPEndPoint(IPAddress.Any, _config.ServerPortNumber));
             }
-            catch (SocketException) { return false; }
+            catch (SocketException) { xClient.Close(); return false; }
             _client = xClient;
             Task.Run(() =>
             {

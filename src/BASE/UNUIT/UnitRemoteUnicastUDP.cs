@@ -1,12 +1,11 @@
 using System;
+using System.Windows.Threading;
 using MELDARIA.SDS.PortController;
 using MELDARIA.SDS.PortController.SockPort;
 using MELDARIA.SDS.PortController.Sample;
 
 namespace BASE.UNUIT
 {
-    using UsPPack = System.Windows.Threading.Dispatcher;
-
     /// <summary>
     /// 從端為UDP單播通訊
     /// </summary>
@@ -33,7 +32,7 @@ namespace BASE.UNUIT
         /// <param name="portConfig">通訊端配置</param>
         /// <param name="appDispatcher">回呼執行緒</param>
         /// <returns>建立是否成功</returns>
-        protected bool CreatePort(SocketPortConfig portConfig, UsPPack appDispatcher)
+        protected bool CreatePort(SocketPortConfig portConfig, Dispatcher appDispatcher)
         {
             bool xRet_IsSuccess = false;
             try
@@ -89,7 +88,7 @@ namespace BASE.UNUIT
 
                 // CurrentDispatcher belongs to the thread calling Connect, so Connect should be
                 // called from the UI thread.
-                if (CreatePort(xPortConfig, System.Windows.Threading.Dispatcher.CurrentDispatcher))
+                if (CreatePort(xPortConfig, Dispatcher.CurrentDispatcher))
                 {
                     _portInfo.device = device;
                     // Pending send messages are cleared only after the new port exists, before it
